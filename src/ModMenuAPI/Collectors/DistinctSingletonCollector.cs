@@ -34,7 +34,7 @@ public class DistinctSingletonCollector<TItem, TEqualityComparer> where TEqualit
         if (!_collection.Contains(item, _equalityComparer))
             return;
             
-        _collection.Remove(item);
+        _collection.Remove(_collection.First(x => _equalityComparer.Equals(x, item)));
         ItemRemoved?.Invoke(item);
     }
 

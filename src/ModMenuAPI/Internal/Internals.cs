@@ -27,5 +27,5 @@ internal class Internals
     /// <summary>
     /// Distance passed to WaitForDistance before a spawned character is reactivated.
     /// </summary>
-    internal static float CharacterActivationDistance { get; set; }
+    internal static float CharacterActivationDistance { get; set; } = 20f;
 }

@@ -1,0 +1,3 @@
+namespace ModMenuAPI.Characters.Interfaces;
+
+public interface ICharacterModifiers { }

@@ -1,0 +1,3 @@
+namespace ModMenuAPI.Characters.Interfaces;
+
+public interface IModifiersForCharacter<TNPC> where TNPC : NPC { }
