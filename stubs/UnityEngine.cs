@@ -39,14 +39,13 @@ public class Object
 
     internal static void CarryOutDestroys()
     {
-        foreach (var obj in PendingDestroys.ToList())
+        foreach (var obj in PendingDestroys.Distinct().ToList())
         {
-            var gameObject = obj as GameObject;
-            var components = gameObject ? gameObject.components.ToList() : new List<Component> {(Component) obj};
-            if (gameObject)
-                Live.Remove(gameObject);
+            var components = obj is GameObject gameObject ? gameObject.components.ToList() : new List<Component> {(Component) obj};
+            if (obj is GameObject)
+                Live.Remove((GameObject) obj);
             else
-                ((Component) obj).gameObject.components.Remove((Component) obj);
+                components[0].gameObject.components.Remove(components[0]);
             obj.destroyed = true;
             foreach (var component in components)
             {

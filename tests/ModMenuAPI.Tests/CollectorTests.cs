@@ -5,6 +5,8 @@ using ModMenuAPI.Collectors;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using Distinct = ModMenuAPI.Collectors.DistinctSingletonCollector<string, ModMenuAPI.Tests.CollectorTests.IgnoreCase>;
+using Singletons = ModMenuAPI.Collectors.SingletonCollector<string>;
 
 namespace ModMenuAPI.Tests;
 
@@ -50,36 +52,33 @@ public class CollectorTests
     [Fact]
     public void ItemCollectorsIgnoreRepeatsAndRaiseEachEventOnce()
     {
-        AssertCollects(SingletonCollector<string>.Add, SingletonCollector<string>.Remove, SingletonCollector<string>.Clear,
-            () => SingletonCollector<string>.Collection, (added, removed) =>
-            {
-                SingletonCollector<string>.ItemAdded += added;
-                SingletonCollector<string>.ItemRemoved += removed;
-            });
+        AssertCollects(Singletons.Add, Singletons.Remove, Singletons.Clear, () => Singletons.Collection, (added, removed) =>
+        {
+            Singletons.ItemAdded += added;
+            Singletons.ItemRemoved += removed;
+        });
         var instances = new InstanceCollector<string>();
         AssertCollects(instances.Add, instances.Remove, instances.Clear, () => instances.Collection, (added, removed) =>
         {
             instances.ItemAdded += added;
             instances.ItemRemoved += removed;
         });
-        AssertCollects(DistinctSingletonCollector<string, IgnoreCase>.Add, DistinctSingletonCollector<string, IgnoreCase>.Remove,
-            DistinctSingletonCollector<string, IgnoreCase>.Clear, () => DistinctSingletonCollector<string, IgnoreCase>.Collection,
-            (added, removed) =>
-            {
-                DistinctSingletonCollector<string, IgnoreCase>.ItemAdded += added;
-                DistinctSingletonCollector<string, IgnoreCase>.ItemRemoved += removed;
-            });
+        AssertCollects(Distinct.Add, Distinct.Remove, Distinct.Clear, () => Distinct.Collection, (added, removed) =>
+        {
+            Distinct.ItemAdded += added;
+            Distinct.ItemRemoved += removed;
+        });
     }
 
     [Fact]
     public void DistinctCollectorAddsAndRemovesByTheComparer()
     {
-        DistinctSingletonCollector<string, IgnoreCase>.Add("a");
-        DistinctSingletonCollector<string, IgnoreCase>.Add("A");
-        Assert.Equal(new[] {"a"}, DistinctSingletonCollector<string, IgnoreCase>.Collection);
+        Distinct.Add("a");
+        Distinct.Add("A");
+        Assert.Equal(new[] {"a"}, Distinct.Collection);
 
-        DistinctSingletonCollector<string, IgnoreCase>.Remove("A");
-        Assert.Empty(DistinctSingletonCollector<string, IgnoreCase>.Collection);
+        Distinct.Remove("A");
+        Assert.Empty(Distinct.Collection);
     }
 
     [Fact]
