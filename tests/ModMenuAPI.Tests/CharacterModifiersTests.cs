@@ -168,6 +168,7 @@ public class CharacterModifiersTests
     [Fact]
     public void DespawnRemovesOnlyTheCharactersOfTheType()
     {
+        Level.Player.transform.position = new Vector3(0, 0, 0);
         var modifiers = new GonerModifiers();
         AbstractCharacterModifiers<Goner>.Spawn(2);
         AbstractCharacterModifiers<Runner>.Spawn(1);
