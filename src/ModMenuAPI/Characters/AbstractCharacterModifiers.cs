@@ -75,26 +75,26 @@ public abstract class AbstractCharacterModifiers<TNPC> : ICharacterModifiers, IM
         if (player == null)
             return;
 
-        TNPC pieNpc;
+        TNPC templateNpc;
         
         if (customInstance != null)
         {
-            pieNpc = customInstance;
+            templateNpc = customInstance;
         }
         else
         {
             // Matches the exact type only. A subclass of TNPC is not used as the template.
-            pieNpc = Internals.Characters.FirstOrDefault(x => x.GetType() == typeof(TNPC)) as TNPC;
+            templateNpc = Internals.Characters.FirstOrDefault(x => x.GetType() == typeof(TNPC)) as TNPC;
         }
         
-        if (pieNpc == null)
+        if (templateNpc == null)
             throw new NullReferenceException($"An NPC of the requested Type ({typeof(TNPC)}) couldn't be found.");
         
         // A count of zero or less spawns nothing.
         for (var i = 0; i < count; i++)
         {
             Singleton<BaseGameManager>.Instance.Ec.SpawnNPC(
-                pieNpc,
+                templateNpc,
                 IntVector2.GetGridPosition(player.transform.position));
 
             // The newly spawned NPC is taken to be the last entry of Npcs.
@@ -129,7 +129,7 @@ public abstract class AbstractCharacterModifiers<TNPC> : ICharacterModifiers, IM
 
         looker.enabled = false;
 
-        //Wait until Player is close
+        //Wait until Player is far away
         var npcTransform = npc.transform;
         var player = Singleton<CoreGameManager>.Instance.GetPlayer(0).transform;
         // Original colors are saved before fading to alpha 0.5 so they can be restored exactly.
